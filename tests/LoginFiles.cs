@@ -40,7 +40,7 @@ namespace BrivaVia.Vt.Client.Tests
             File.WriteAllText(path, text);
         }
 
-        protected static T Find<T>(Form form, string name) where T : Control
+        internal static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
         }
