@@ -19,6 +19,7 @@ namespace BrivaVia.Vt.Client.Tests
                 Assert.True(LoginFiles.Find<PictureBox>(window, "waitPictureBox").Visible);
                 Assert.False(LoginFiles.Find<WebBrowser>(window, "vtWebBrowser").Visible);
 
+                htmlApi.RawText = new string('a', 70000);
                 VtBrowserForm.ShowResult(htmlApi);
                 Assert.Same(window, Application.OpenForms.OfType<VtBrowserForm>().Single());
             } finally {

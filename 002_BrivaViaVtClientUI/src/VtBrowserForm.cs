@@ -27,7 +27,7 @@ namespace BrivaVia.Vt.Client.UI
         public static void ShowResult(HtmlApi htmlApi)
         {
             // An empty or null text shows a message and opens no window.
-            var rawText = Uri.EscapeDataString(htmlApi.RawText ?? string.Empty);
+            var rawText = System.Net.WebUtility.UrlEncode(htmlApi.RawText ?? string.Empty);
             if (rawText == String.Empty) {
                 MessageBox.Show("Det finns ingen text att validera. Skriv in en text och försök igen.", "Valideratext", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
